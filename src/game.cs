@@ -207,6 +207,8 @@ public class game : MonoBehaviour
 
     public virtual void RestartLevel()
     {
+        PlayerPrefs.SetInt("Restart", 1);
+        Application.LoadLevel(Application.loadedLevel);
     }
 
     public virtual void LoadNewLevel()
@@ -255,10 +257,11 @@ public class game : MonoBehaviour
     {
     bool boo;
         boo = true;
-        // Escape loads scene 0 from any state, including while paused, without restoring
-        // Time.timeScale.
+        // Escape loads scene 0 from any state, including while paused, and restores
+        // Time.timeScale so the loaded scene does not start frozen.
         if(Input.GetKey(KeyCode.Escape))
         {
+            Time.timeScale = 1;
             Application.LoadLevel(0);
         }
         // All GUI rects below are in a 2048x1536 layout scaled to the screen. Example: on 1024x768

@@ -159,11 +159,25 @@ public class GameTests
     }
 
     [Fact]
-    public void EscapeLoadsSceneZero()
+    public void TimeOutRestartsCurrentLevelOnceTimerDelayHasPassed()
+    {
+        var host = new Host(0, 2, 1024, 768);
+        host.Run(2, 1);
+        Assert.Empty(Application.loads);
+        host.Run(1, 1);
+        Assert.Equal(new[] { 1 }, Application.loads);
+        Assert.Equal(1, PlayerPrefs.GetInt("Restart"));
+    }
+
+    [Fact]
+    public void EscapeWhilePausedLoadsSceneZeroUnfrozen()
     {
         var host = new Host(100, 3, 1024, 768);
+        host.Run(1, 1);
+        Click(host, "pausebutton");
         Input.keysHeld.Add(KeyCode.Escape);
         host.Run(1, 1);
         Assert.Equal(new[] { 0 }, Application.loads);
+        Assert.Equal(1, Time.timeScale);
     }
 }
