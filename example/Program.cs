@@ -64,7 +64,7 @@ public class Host
 
     public static void Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         float[] arg = args.Select(float.Parse).Concat(new float[] { 120, 3, 1024, 768 }.Skip(args.Length)).ToArray();
         Host host = new Host(arg[0], arg[1], (int)arg[2], (int)arg[3]);
         string line;
