@@ -255,8 +255,6 @@ public class game : MonoBehaviour
 
     public virtual void OnGUI()
     {
-    bool boo;
-        boo = true;
         // Escape loads scene 0 from any state, including while paused, and restores
         // Time.timeScale so the loaded scene does not start frozen.
         if(Input.GetKey(KeyCode.Escape))
@@ -339,7 +337,7 @@ public class game : MonoBehaviour
                 Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.rategame");
             }
         }
-        if(levelcomplete == boo)
+        if(levelcomplete)
         {
             GUI.DrawTexture(new Rect(0, 0, originalWidth, originalHeight), bgtexture);
             GUI.Label(new Rect(originalWidth - 1576, originalHeight - 1315, 408, 278), "Great Level Complete", scorestyle);
