@@ -131,8 +131,8 @@ public class game : MonoBehaviour
     {
         if (!ispaused)
         {
-            min = ((int)(timeLeft / 60));
-            sec = ((int)(timeLeft % 60));
+            min = (int)(timeLeft / 60);
+            sec = (int)(timeLeft % 60);
             if(runTimer)
             {
                 // On reaching zero, timeLeft is clamped to 0 and OutOfTime runs once, because
@@ -144,7 +144,7 @@ public class game : MonoBehaviour
                 }
                 else
                 {
-                    timeLeft -= 1  * Time.deltaTime;
+                    timeLeft -= Time.deltaTime;
                 }
             }
             // After time-out or completion, timer counts up to timerDelay, then acts on
@@ -168,7 +168,7 @@ public class game : MonoBehaviour
                 }
                 else
                 {
-                    timer += 1  * Time.deltaTime;
+                    timer += Time.deltaTime;
                 }
             }
         }
@@ -267,13 +267,11 @@ public class game : MonoBehaviour
         scale.x = Screen.width / originalWidth;
         scale.y = Screen.height / originalHeight;
         scale.z = 1;
-        var oldMatrix/* UnityEngine.Matrix4x4 */ = GUI.matrix;
+        Matrix4x4 oldMatrix = GUI.matrix;
         // The scaling matrix must be set before any GUI call, and the old matrix restored at the
         // end, or other OnGUI code would draw scaled too.
         GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
-        string txt;
-
-        txt = FormatTime();
+        string txt = FormatTime();
         GUI.depth = -1;
         if (!gameover)
         {
