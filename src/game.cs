@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class game : MonoBehaviour
@@ -376,21 +375,20 @@ public class game : MonoBehaviour
     public virtual string FormatTime()
     {
         string txt;
-        txt = null;
         if(min < 10)
         {
-            txt = Convert.ToString((RuntimeServices.op_Addition(Convert.ToString((RuntimeServices.op_Addition("0", min.ToString()))), ":")));
+            txt = "0" + min + ":";
         }
         else
         {
-            txt = Convert.ToString((RuntimeServices.op_Addition(min.ToString(), ":")));
+            txt = min + ":";
         }
         if(sec < 10)
         {
-            txt = Convert.ToString((RuntimeServices.op_Addition((RuntimeServices.op_Addition(txt, "0")), sec.ToString())));
+            txt = txt + "0" + sec;
         }
         else {
-            txt = Convert.ToString((RuntimeServices.op_Addition(txt, sec.ToString())));
+            txt = txt + sec;
         }
         return txt;
     }
